@@ -1,5 +1,4 @@
 using Autodesk.Gateway.Client.Entities.Generic;
-using Autodesk.Gateway.Client.Entities.Parsers;
 using Autodesk.Http;
 using Autodesk.Http.Reflection;
 using Newtonsoft.Json;

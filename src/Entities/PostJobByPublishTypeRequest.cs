@@ -1,6 +1,5 @@
 using Autodesk.Gateway.Client.Jobs;
 using Autodesk.Http;
-using Autodesk.Http.RequestModifier;
 
 namespace Autodesk.Gateway.Client.Entities
 {
