@@ -7,14 +7,18 @@ namespace Autodesk.Extensions
     public readonly struct Maybe<T>
     {
         private readonly T _value;
+        private readonly bool _hasValue;
 
         private Maybe(T value)
         {
             _value = value;
-            HasNoValue = value == null;
+            _hasValue = value != null;
         }
 
-        public bool HasNoValue { get; }
+        /// <summary>
+        /// True for an empty one, including default(Maybe).
+        /// </summary>
+        public bool HasNoValue => !_hasValue;
 
         public T Value => _value;
 
