@@ -97,14 +97,8 @@ namespace Autodesk.Http.DevPortal
             where TClient : class
             where TFactory : IClientFactoryPattern<TClient>
         {
-            Check.IsNotNull(services, nameof(services));
-            Check.IsNotNull(defaults, nameof(defaults));
-
-            return services.AddSingleton<TClient>(sp =>
-            {
-                ClientDefaultsOptions options = defaults(sp);
-                return sp.GetRequiredService<TFactory>().CreateBare(options.RestClientOptions, DefaultsPipeline(options));
-            });
+            return services.AddClientWithDefaults(defaults, (sp, options, builder) =>
+                sp.GetRequiredService<TFactory>().CreateBare(options.RestClientOptions, builder));
         }
 
         public static IServiceCollection AddOAuth2ClientWithDefaults<TClient, TFactory>(
@@ -112,22 +106,26 @@ namespace Autodesk.Http.DevPortal
             where TClient : class
             where TFactory : IOAuth2ClientFactoryPattern<TClient>
         {
+            return services.AddClientWithDefaults(defaults, (sp, options, builder) =>
+                sp.GetRequiredService<TFactory>().CreateOAuth2(options.RestClientOptions, options.OAuth2Options, builder));
+        }
+
+        private static IServiceCollection AddClientWithDefaults<TClient>(
+            this IServiceCollection services,
+            Func<IServiceProvider, ClientDefaultsOptions> defaults,
+            Func<IServiceProvider, ClientDefaultsOptions, IRestClientPipelineBuilder, TClient> create)
+            where TClient : class
+        {
             Check.IsNotNull(services, nameof(services));
             Check.IsNotNull(defaults, nameof(defaults));
 
-            return services.AddSingleton<TClient>(sp =>
+            return services.AddSingleton(sp =>
             {
                 ClientDefaultsOptions options = defaults(sp);
-                return sp.GetRequiredService<TFactory>()
-                    .CreateOAuth2(options.RestClientOptions, options.OAuth2Options, DefaultsPipeline(options));
+                Check.IsNotNull(options, nameof(options));
+
+                return create(sp, options, new RestClientPipelineBuilder().Add(new ResilienceHandler(options)));
             });
-        }
-
-        private static IRestClientPipelineBuilder DefaultsPipeline(ClientDefaultsOptions options)
-        {
-            Check.IsNotNull(options, nameof(options));
-
-            return new RestClientPipelineBuilder().Add(new ResilienceHandler(options));
         }
     }
 }
