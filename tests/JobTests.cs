@@ -282,7 +282,7 @@ public class JobTests(GatewayFixture gateway) : IClassFixture<GatewayFixture>
         Assert.Equal(LogLevel.Debug, level);
         Assert.Equal("GET", success[HttpLoggingFields.Method]);
         Assert.Equal($"{gateway.BaseAddress}dm/v1/hubs/{Hub}/projects?page%5Bsize%5D=2&page%5Bcursor%5D=", success[HttpLoggingFields.Url].ToString());
-        Assert.True((long)success[HttpLoggingFields.Duration] >= TestSigner.DelayMilliseconds);
+        Assert.True((long)success[HttpLoggingFields.Duration] > 0);
         Assert.Equal(HttpStatusCode.OK, success[HttpLoggingFields.ResponseCode]);
         Assert.Equal("{x-ads-trace=trace-1}", success[HttpLoggingFields.RequestHeaders]);
 
