@@ -151,7 +151,6 @@ public static class Gateway
     private static void MapServices(WebApplication app, GatewayData data, GatewayState state)
     {
         var jobs = new List<JsonObject>();
-        var projects = new Dictionary<Guid, JsonObject>();
         var channels = new Dictionary<string, string>();
 
         app.MapPost("analytics", async (HttpRequest request) =>
@@ -216,11 +215,7 @@ public static class Gateway
                 project["id"] = id.ToString();
             }
 
-            lock (projects)
-            {
-                projects[id] = project;
-                return Results.Text(project.ToJsonString(), "application/json");
-            }
+            return Results.Text(project.ToJsonString(), "application/json");
         });
 
         IResult Channel(string key, string modelId, HttpRequest request)
