@@ -111,6 +111,7 @@ public class JobTests(GatewayFixture gateway) : IClassFixture<GatewayFixture>
 
         var back = await forge.GetProjectsAsync(new GetProjectsRequest { HubId = Hub, PageParams = pages[1].PreviousPage.Value }, default);
         Assert.Equal(["b.tower", "b.bridge"], back.Projects.Select(p => p.Id));
+        Assert.Null(new GetProjectsResponse { Document = null }.Projects);
     }
 
     [Fact]
@@ -167,6 +168,7 @@ public class JobTests(GatewayFixture gateway) : IClassFixture<GatewayFixture>
         Assert.Equal("Site.dwg", last.FolderItems.Single().DisplayName);
         Assert.Empty(last.Folders);
         Assert.True(last.NextPage.HasNoValue);
+        Assert.Null(new GetFolderContentsResponse { Document = null }.FolderItems);
     }
 
     [Fact]

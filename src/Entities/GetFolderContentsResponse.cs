@@ -39,7 +39,7 @@ namespace Autodesk.Gateway.Client.Entities
                 
                 // Without links, PreviousPage and NextPage keep their defaults, so callers must
                 // not assume they were set.
-                if (_document.Links != null)
+                if (_document?.Links != null)
                 {
                     PreviousPage = PageParams.FromDocumentLinks(_document.Links, "prev");
                     NextPage = PageParams.FromDocumentLinks(_document.Links, "next");

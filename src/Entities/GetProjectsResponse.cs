@@ -20,12 +20,12 @@ namespace Autodesk.Gateway.Client.Entities
             get { return _document; }
             set
             {
-                // A null document throws on the next line.
+                // A null document leaves Projects null.
                 _document = value;
-                Projects = _document.Data;
+                Projects = _document?.Data;
 
                 // Paging stays unset when the response carries no links.
-                if (_document.Links != null)
+                if (_document?.Links != null)
                 {
                     PreviousPage = PageParams.FromDocumentLinks(_document.Links, "prev");
                     NextPage = PageParams.FromDocumentLinks(_document.Links, "next");
