@@ -68,12 +68,12 @@ namespace Autodesk.Gateway.Client.Entities
             if (!links.ContainsKey(linkKey))
                 return null;
             
-            var firstPageLink = links[linkKey].Href;
-            if (string.IsNullOrEmpty(firstPageLink))
+            var pageLink = links[linkKey].Href;
+            if (string.IsNullOrEmpty(pageLink))
                 return null;
             
             // An href that is not an absolute URI throws here.
-            return FromQueryString(new Uri(firstPageLink).Query);
+            return FromQueryString(new Uri(pageLink).Query);
         }
     }
 }
