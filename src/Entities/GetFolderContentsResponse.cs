@@ -70,7 +70,7 @@ namespace Autodesk.Gateway.Client.Entities
             if (included == null)
                 return null;
 
-            var versions = included.Select(i =>
+            return included.Select(i =>
             {
                 var version = i.GetValue("attributes")?.ToObject<Version>();
 
@@ -80,9 +80,7 @@ namespace Autodesk.Gateway.Client.Entities
                 }
 
                 return version;
-            });
-
-            return versions?.ToList();
+            }).ToList();
         }
 
         /// <summary>

@@ -40,9 +40,7 @@ namespace Autodesk.Gateway.Client.Feature
                 () => new ReflectedJsonRequestMarshaller(_serialization),
                 () => new ReflectedJsonResponseMarshaller(_serialization));
 
-            var fdmClient = new FeatureFlagsClient(client);
-
-            return fdmClient;
+            return new FeatureFlagsClient(client);
         }
     }
 }

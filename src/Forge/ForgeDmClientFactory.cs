@@ -37,9 +37,7 @@ namespace Autodesk.Gateway.Client.Forge
                 () => new GatewayJsonApiResponseMarshaller(
                     new JsonApiSerializerSettings()));
 
-            var fdmClient = new ForgeDmClient(client);
-
-            return fdmClient;
+            return new ForgeDmClient(client);
         }
     }
 }

@@ -43,9 +43,7 @@ namespace Autodesk.Gateway.Client.Jobs
                 () => new GatewayJsonApiResponseMarshaller(
                     new JsonApiSerializerSettings()));
 
-            var fdmClient = new JobsClient(client);
-
-            return fdmClient;
+            return new JobsClient(client);
         }
     }
 }
